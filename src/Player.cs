@@ -242,14 +242,16 @@ namespace SInv
                             if (mybullets[i].bounds.Intersects(endboss.sweetSpot))
                             {
                                 endboss.life = endboss.life - 10;
-                                mybullets.RemoveAt(i);
+                                mybullets.RemoveAt(i--);
+                                goto nextShot;
                             }
 
 
                             if (mybullets[i].bounds.Intersects(endboss.bounds) && !mybullets[i].bounds.Intersects(endboss.sweetSpot))
                             {
                                 endboss.life--;
-                                mybullets.RemoveAt(i);
+                                mybullets.RemoveAt(i--);
+                                goto nextShot;
                             }
                         }
                     }
@@ -273,14 +275,16 @@ namespace SInv
                             // A reflected shot costs the player 5 life.
                             life -= 5;
                             damage.Play(Game1.game.EffectSounds, 0, 0);
-                            mybullets.RemoveAt(i);
+                            mybullets.RemoveAt(i--);
+                            goto nextShot;
                         }
                     }
 
                     if (mybullets[i].bullposition.Y > Game1.game.gameScreenSize.Y)
                     {
 
-                        mybullets.RemoveAt(i);
+                        mybullets.RemoveAt(i--);
+                        goto nextShot;
                     }
 
                     // Grounded enemies cannot be shot; each kill adds to enemyKilled and, while
@@ -298,9 +302,10 @@ namespace SInv
                             {
                                 countingUp = false;
                             }
-                            mybullets.RemoveAt(i);
+                            mybullets.RemoveAt(i--);
                             myEnemy.RemoveAt(e);
                             alienDie.Play(Game1.game.EffectSounds, 0, 0);
+                            goto nextShot;
                         }
 
                     }
@@ -315,17 +320,21 @@ namespace SInv
                             if (mybullets[i].bounds.Intersects(b.sweetSpot))
                             {
                                 b.life = b.life - 10;
-                                mybullets.RemoveAt(i);
+                                mybullets.RemoveAt(i--);
+                                goto nextShot;
                             }
 
 
                             if (mybullets[i].bounds.Intersects(b.bounds) && !mybullets[i].bounds.Intersects(b.sweetSpot))
                             {
                                 b.life--;
-                                mybullets.RemoveAt(i);
+                                mybullets.RemoveAt(i--);
+                                goto nextShot;
                             }
                         }
                     }
+                    // A removed shot is not tested again; the next one has moved into index i.
+                    nextShot: ;
                 }
                 for (int i = 0; i <= icebullets.Count - 1; i++)
                 {
@@ -341,8 +350,9 @@ namespace SInv
                             waitTime += gametime.ElapsedGameTime.TotalMilliseconds;
                             if (waitTime > 220)
                             {
-                                icebullets.RemoveAt(i);
+                                icebullets.RemoveAt(i--);
                                 waitTime = 0;
+                                goto nextIce;
                             }
                         }
                     }
@@ -358,18 +368,20 @@ namespace SInv
                             if (icebullets[i].bounds.Intersects(b.sweetSpot))
                             {
                                 b.life = b.life - 15;
-                                icebullets.RemoveAt(i);
+                                icebullets.RemoveAt(i--);
+                                goto nextIce;
                             }
 
 
                             if (icebullets[i].bounds.Intersects(b.bounds) && !icebullets[i].bounds.Intersects(b.sweetSpot))
                             {
                                 b.life = b.life - 5;
-                                icebullets.RemoveAt(i);
+                                icebullets.RemoveAt(i--);
+                                goto nextIce;
                             }
                         }
                     }
-
+                    nextIce: ;
                 }
 
                 // Each enemy steers toward the ship's frame-start position.
@@ -638,12 +650,12 @@ namespace SInv
             }
             spritebatch.Draw(hp, hpRect, Color.White);
             spritebatch.Draw(hpborder, hpBRect, Color.White);
-            // The loops stop at Count - 1, so the last bullet in each list is not drawn.
-            for (int i = 0; i < mybullets.Count - 1; i++)
+            // Every bullet in each list is drawn, the newest included.
+            for (int i = 0; i < mybullets.Count; i++)
             {
                 mybullets[i].Draw(spritebatch);
             }
-            for (int i = 0; i < icebullets.Count - 1; i++)
+            for (int i = 0; i < icebullets.Count; i++)
             {
                 icebullets[i].Draw(spritebatch);
             }

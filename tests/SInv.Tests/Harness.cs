@@ -1,11 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
@@ -69,7 +69,8 @@ namespace SInv.Tests
     /// <summary>
     /// Runs a new Game1 as Program.Main does, with a component that plays a script once per
     /// Update, after the game's own logic. A script yields a frame count to wait, or another
-    /// script to run first.
+    /// script to run first. Each game runs in a process of its own (this assembly's Main), as
+    /// MonoGame's DesktopGL cannot make a second game in one process.
     /// </summary>
     class Run : DrawableGameComponent
     {
@@ -88,25 +89,52 @@ namespace SInv.Tests
             scripts.Push(script(this).GetEnumerator());
         }
 
-        public static void Play(Func<Run, IEnumerable<object>> script)
+        /// <summary>Plays a static script method in a new process; exits: the game is to quit before the script ends.</summary>
+        public static void Play(Func<Run, IEnumerable<object>> script, bool exits = false)
         {
-            Run run = null;
+            var start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (string arg in new[] { "exec", typeof(Run).Assembly.Location, script.Method.DeclaringType.FullName, script.Method.Name, exits.ToString() })
+                start.ArgumentList.Add(arg);
+            using (Process child = Process.Start(start))
+            {
+                var output = child.StandardOutput.ReadToEndAsync();
+                var errors = child.StandardError.ReadToEndAsync();
+                if (!child.WaitForExit(600000))
+                    child.Kill(true);
+                child.WaitForExit();
+                Assert.True(child.ExitCode == 0, output.Result + errors.Result);
+            }
+        }
+
+        static int Main(string[] args)
+        {
+            var method = typeof(Run).Assembly.GetType(args[0]).GetMethod(args[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            var script = (Func<Run, IEnumerable<object>>)method.CreateDelegate(typeof(Func<Run, IEnumerable<object>>));
             try
             {
+                Run run;
                 using (Game1 game = new Game1())
                 {
                     run = new Run(game, script);
                     game.Components.Add(run);
                     game.Run();
                 }
+                if (run.error != null)
+                    return Fail(run.error);
+                if (bool.Parse(args[2]) == (run.scripts.Count == 0))
+                    throw new Exception(run.scripts.Count == 0 ? "the game did not quit" : "the game quit before the script ended");
+                return 0;
             }
-            finally
+            catch (Exception e)
             {
-                Guide.IsTrialMode = true;
+                return Fail(e);
             }
-            if (run.error != null)
-                throw new Exception("script failed", run.error);
-            Assert.Empty(run.scripts);
+        }
+
+        static int Fail(Exception e)
+        {
+            Console.Error.WriteLine(e);
+            return 1;
         }
 
         public override void Update(GameTime gameTime)
@@ -186,16 +214,18 @@ namespace SInv.Tests
 
         public Color Pixel(int x, int y) => Frame[y * 1280 + x];
 
-        /// <summary>Counts pixels of one colour inside a screen rectangle of the last grab.</summary>
-        public int Count(Rectangle area, Color colour)
+        /// <summary>Counts the pixels inside a screen rectangle of the last grab that match.</summary>
+        public int Count(Rectangle area, Func<Color, bool> match)
         {
             int n = 0;
             for (int y = area.Top; y < area.Bottom; y++)
                 for (int x = area.Left; x < area.Right; x++)
-                    if (Pixel(x, y) == colour)
+                    if (match(Pixel(x, y)))
                         n++;
             return n;
         }
+
+        public int Count(Rectangle area, Color colour) => Count(area, c => c == colour);
 
         /// <summary>From the title screen, Start on this pad, then A on Start: the level opens.</summary>
         public IEnumerable<object> StartLevel(int difficulty = 1)
@@ -207,37 +237,59 @@ namespace SInv.Tests
             yield return Until(() => InPlay, 300, "the level to open");
         }
 
+        /// <summary>Play-area X of the left edge of the ship's next shot.</summary>
+        public float Gun => Player.position.X + Player.sprite.Width / 2;
+
+        /// <summary>Steers the ship until its next shot's left edge is within 3 px of x().</summary>
+        public IEnumerable<object> Aim(Func<float> x)
+        {
+            for (int i = 0; Math.Abs(x() - Gun) >= 3; i++)
+            {
+                if (i >= 600)
+                    throw new Exception("timed out aiming");
+                Pad.Stick(Math.Sign(x() - Gun));
+                yield return 1;
+            }
+            Pad.Stick(0);
+        }
+
+        /// <summary>Where a sweet spot moving accel px a frame will be when a shot fired now reaches it.</summary>
+        public static float Lead(Rectangle sweetSpot, float accel) => sweetSpot.Center.X + accel * (535 - sweetSpot.Bottom) / 10;
+
         /// <summary>
-        /// Steers the ship under the lowest falling alien (or the bosses' sweet spot) and taps A
-        /// when lined up, until the given condition holds.
+        /// Steers the ship under the nearest falling alien in reach (or a boss's sweet spot) and
+        /// taps A while lined up (unless told not to shoot), until the given condition holds.
         /// </summary>
-        public IEnumerable<object> Fight(Func<bool> done, int frames, string what)
+        public IEnumerable<object> Fight(Func<bool> done, int frames, string what, bool shoot = true)
         {
             bool fire = false;
             for (int i = 0; !done(); i++)
             {
                 if (i >= frames)
                     throw new Exception("timed out fighting for " + what);
-                float target = -1;
-                Enemy low = null;
+                float gun = Player.position.X + Player.sprite.Width / 2f + 3;
+                float target = float.NaN;
                 foreach (Enemy e in Enemies)
-                    if (!e.isGrounded && e.position.Y > -20 && (low == null || e.position.Y > low.position.Y))
-                        low = e;
-                if (low != null)
-                    target = low.position.X + low.sprite.Width / 2f;
-                else if (Bosses.Count > 0 && Bosses[0].bossTime)
-                    target = Bosses[0].sweetSpot.Center.X;
-                else if (EndBoss.bossTime && !EndBoss.phaseChange)
-                    target = EndBoss.sweetSpot.Center.X;
-                float gun = Player.position.X + Player.sprite.Width / 2f + G.Content.Load<Texture2D>("Bullets\\playerBullet").Width / 2f;
-                float off = target < 0 ? 0 : target - gun;
-                Pad.Stick(Math.Abs(off) < 4 ? 0 : Math.Sign(off));
-                fire = !fire && target >= 0 && Math.Abs(off) < 12;
+                {
+                    float x = e.position.X + e.sprite.Width / 2f;
+                    if (!e.isGrounded && e.position.Y > -40 && !(Math.Abs(x - gun) >= Math.Abs(target - gun)))
+                        target = x;
+                }
+                foreach (Boss b in Bosses)
+                    if (float.IsNaN(target) && b.bossTime && b.life > 0)
+                        target = Lead(b.sweetSpot, Private<float>(b, "accel"));
+                if (float.IsNaN(target) && EndBoss.bossTime && !EndBoss.phaseChange)
+                    target = Lead(EndBoss.sweetSpot, Private<float>(EndBoss, "accel"));
+                float off = float.IsNaN(target) ? 0 : target - gun;
+                Pad.Stick(Math.Abs(off) < 3 ? 0 : Math.Sign(off));
+                // No shots into the final boss's force field: they would come back at the ship.
+                fire = !fire && shoot && Math.Abs(off) < 15 && !EndBoss.forceField;
                 Pad.Set(Btn.A, fire);
                 yield return 1;
             }
             Pad.Stick(0);
             Pad.Set(Btn.A, false);
+            yield return 1;
         }
     }
 }
