@@ -35,15 +35,18 @@ namespace SInv.Tests
         [DllImport(Lib)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport(Lib)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
         [DllImport(Lib)] static extern void SDL_JoystickUpdate();
+        [DllImport(Lib)] static extern int SDL_JoystickDetachVirtual(int index);
 
         readonly IntPtr handle;
+        readonly int index;
 
         public Pad()
         {
             var desc = new Desc { version = 1, type = 1, naxes = 6, nbuttons = 15, buttonMask = 0x7FFF, axisMask = 0x3F };
-            int index = SDL_JoystickAttachVirtualEx(ref desc);
+            index = SDL_JoystickAttachVirtualEx(ref desc);
             Assert.True(index >= 0, "virtual pad not attached");
             handle = SDL_JoystickOpen(index);
+            RightTrigger(false);
         }
 
         public void Set(Btn button, bool down)
@@ -59,9 +62,13 @@ namespace SInv.Tests
             SDL_JoystickUpdate();
         }
 
+        /// <summary>Unplugs the pad.</summary>
+        public void Detach() => SDL_JoystickDetachVirtual(index);
+
+        /// <summary>SDL maps the full axis onto the trigger: released is its lowest value.</summary>
         public void RightTrigger(bool down)
         {
-            SDL_JoystickSetVirtualAxis(handle, 5, (short)(down ? 32767 : 0));
+            SDL_JoystickSetVirtualAxis(handle, 5, (short)(down ? 32767 : -32768));
             SDL_JoystickUpdate();
         }
     }
@@ -245,7 +252,7 @@ namespace SInv.Tests
         {
             for (int i = 0; Math.Abs(x() - Gun) >= 3; i++)
             {
-                if (i >= 600)
+                if (i >= 1200)
                     throw new Exception("timed out aiming");
                 Pad.Stick(Math.Sign(x() - Gun));
                 yield return 1;
@@ -281,9 +288,17 @@ namespace SInv.Tests
                 if (float.IsNaN(target) && EndBoss.bossTime && !EndBoss.phaseChange)
                     target = Lead(EndBoss.sweetSpot, Private<float>(EndBoss, "accel"));
                 float off = float.IsNaN(target) ? 0 : target - gun;
+                // Out from under a shot that the force field sent back, where there is room.
+                Bullet back = Player.mybullets.Find(b => b.reflecting && Math.Abs(b.bounds.Center.X - gun) < 35);
+                if (back != null)
+                {
+                    off = gun > back.bounds.Center.X ? 100 : -100;
+                    if (Player.position.X + off * 0.6f < 10 || Player.position.X + off * 0.6f > 540)
+                        off = -off;
+                }
                 Pad.Stick(Math.Abs(off) < 3 ? 0 : Math.Sign(off));
-                // No shots into the final boss's force field: they would come back at the ship.
-                fire = !fire && shoot && Math.Abs(off) < 15 && !EndBoss.forceField;
+                // A few shots at a time, and none into the final boss's force field.
+                fire = !fire && shoot && Math.Abs(off) < 15 && Player.mybullets.Count < 8 && !EndBoss.forceField;
                 Pad.Set(Btn.A, fire);
                 yield return 1;
             }

@@ -142,6 +142,15 @@ namespace SInv.Tests
             // The band reaches 100 px past each side of the shot, so an alien beside it freezes.
             yield return r.Until(() => target.isfrozen, 60, "the alien to freeze");
             Assert.Same(target.frozenSprite, target.sprite);
+            float y = target.position.Y;
+            yield return 60;
+            Assert.Equal(y, target.position.Y);
+            // A thawed alien falls at the base 0.22 px a frame.
+            yield return r.Until(() => !target.isfrozen, 90, "the thaw");
+            Assert.Same(target.defaultSprite, target.sprite);
+            y = target.position.Y;
+            yield return 10;
+            Assert.InRange(target.position.Y - y, 2.15f, 2.25f);
         }
 
         [Fact]

@@ -46,7 +46,8 @@ namespace SInv.Tests
             // Under the muzzle, without firing, until a fire shot lands.
             for (int i = 0; i < 30 && !r.Player.isBurnt; i++)
             {
-                yield return r.Aim(() => tribust.sweetSpot.Center.X);
+                float muzzle = tribust.sweetSpot.Center.X;
+                yield return r.Aim(() => muzzle);
                 for (int f = 0; f < 90 && !r.Player.isBurnt; f++)
                     yield return 1;
             }
