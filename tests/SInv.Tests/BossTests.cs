@@ -17,14 +17,7 @@ namespace SInv.Tests
             Assert.False(r.Player.countingUp);
             Boss boss = r.Bosses[0];
             yield return r.Until(() => boss.bossTime, 200, "the boss");
-            // Under the muzzle, without firing, until an ice shot lands.
-            for (int i = 0; i < 30 && !r.Player.isSlowed; i++)
-            {
-                float muzzle = boss.sweetSpot.Center.X;
-                yield return r.Aim(() => muzzle);
-                for (int f = 0; f < 90 && !r.Player.isSlowed; f++)
-                    yield return 1;
-            }
+            yield return r.UnderFire(boss, () => r.Player.isSlowed);
             Assert.Equal(50, r.Player.accel);
             Assert.Same(r.Player.playerFrozenSprite, r.Player.sprite);
             yield return r.Until(() => !r.Player.isSlowed, 130, "the slow to wear off");

@@ -28,7 +28,8 @@ namespace SInv.Tests
             Assert.InRange(alien.position.Y, 600 - 34, 600 - 31);
             float gap = Vector2.Distance(alien.position, r.Player.position);
             yield return 30;
-            Assert.InRange(gap - Vector2.Distance(alien.position, r.Player.position), 29f, 31f);
+            // 1 px a frame toward the ship, give or take the sideways wobble of up to 0.4 px.
+            Assert.InRange(gap - Vector2.Distance(alien.position, r.Player.position), 30 - 12.5f, 30 + 12.5f);
             yield return r.Until(() => !r.Enemies.Contains(alien), 400, "the ram");
             Assert.Equal(295, r.Player.life);
             Assert.Equal(0, r.Player.enemyKilled);

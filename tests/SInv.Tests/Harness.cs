@@ -244,6 +244,55 @@ namespace SInv.Tests
             yield return Until(() => InPlay, 300, "the level to open");
         }
 
+        /// <summary>
+        /// Presses Y until a grab shows the red sign-in message in the given screen area. The
+        /// message lasts one frame, as the stand-in's guide closes at the next Update, and a frame
+        /// is not drawn after every Update.
+        /// </summary>
+        public IEnumerable<object> SignInMessage(Rectangle area)
+        {
+            bool shown = false;
+            for (int i = 0; i < 10 && !shown; i++)
+            {
+                yield return 10;
+                Pad.Set(Btn.Y, true);
+                yield return 1;
+                Assert.True(Screens.ShowLiveMessage);
+                yield return Grab();
+                Pad.Set(Btn.Y, false);
+                shown = Count(area, new Color(255, 0, 0)) > 100;
+            }
+            Assert.True(shown, "sign-in message");
+        }
+
+        /// <summary>
+        /// Clears level 1 as level 15 (the last the full game's options reach), waits out the
+        /// boss-entry scene and starts the final fight with A.
+        /// </summary>
+        public IEnumerable<object> FinalFight()
+        {
+            yield return StartLevel();
+            Screens.difficulty = 15;
+            yield return Fight(() => !InPlay, 4000, "the level clear");
+            Assert.Same(Screens.bossEnter, Screens.currentBg);
+            yield return Until(() => Screens.completeShow, 1200, "mission complete");
+            yield return Tap(Btn.A);
+            yield return Until(() => InPlay, 200, "the countdown");
+        }
+
+        /// <summary>Waits under a boss's muzzle, without firing, until one of its shots has hit.</summary>
+        public IEnumerable<object> UnderFire(Boss boss, Func<bool> hit)
+        {
+            for (int i = 0; i < 30 && !hit(); i++)
+            {
+                float muzzle = boss.sweetSpot.Center.X;
+                yield return Aim(() => muzzle);
+                for (int f = 0; f < 90 && !hit(); f++)
+                    yield return 1;
+            }
+            Assert.True(hit(), "a boss's special shot");
+        }
+
         /// <summary>Play-area X of the left edge of the ship's next shot.</summary>
         public float Gun => Player.position.X + Player.sprite.Width / 2;
 

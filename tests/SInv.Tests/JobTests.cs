@@ -253,20 +253,7 @@ namespace SInv.Tests
             yield return r.Tap(Btn.Start);
             yield return r.Grab();
             Assert.True(r.Count(new Rectangle(122, 510, 200, 80), new Color(0, 160, 0)) > 15000, "purchase sprite");
-            // The message lasts one frame, as the stand-in's guide closes at the next Update, and
-            // a frame is not drawn after every Update: the press is tried until a grab shows it.
-            bool shown = false;
-            for (int i = 0; i < 10 && !shown; i++)
-            {
-                yield return 10;
-                r.Pad.Set(Btn.Y, true);
-                yield return 1;
-                Assert.True(r.Screens.ShowLiveMessage);
-                yield return r.Grab();
-                r.Pad.Set(Btn.Y, false);
-                shown = r.Count(new Rectangle(298, 572, 500, 30), Red) > 100;
-            }
-            Assert.True(shown, "sign-in message");
+            yield return r.SignInMessage(new Rectangle(298, 572, 500, 30));
             Assert.False(r.Screens.ShowLiveMessage);
             // Level 6, the highest the trial's options allow.
             yield return r.StartLevel(6);
@@ -287,14 +274,7 @@ namespace SInv.Tests
         static IEnumerable<object> FinalBoss(Run r)
         {
             Guide.IsTrialMode = false;
-            yield return r.StartLevel();
-            // The level is cleared as level 15, the last the options screen reaches in the full game.
-            r.Screens.difficulty = 15;
-            yield return r.Fight(() => !r.InPlay, 4000, "the level clear");
-            Assert.Same(r.Screens.bossEnter, r.Screens.currentBg);
-            yield return r.Until(() => r.Screens.completeShow, 1200, "mission complete");
-            yield return r.Tap(Btn.A);
-            yield return r.Until(() => r.InPlay, 200, "the countdown");
+            yield return r.FinalFight();
             Assert.Equal(16, r.Screens.difficulty);
             yield return 2;
             Assert.True(r.Cue.IsPaused);

@@ -58,19 +58,8 @@ namespace SInv.Tests
         {
             yield return r.StartLevel();
             yield return r.Tap(Btn.Start);
-            bool shown = false;
-            for (int i = 0; i < 10 && !shown; i++)
-            {
-                yield return 10;
-                r.Pad.Set(Btn.Y, true);
-                yield return 1;
-                Assert.True(r.Screens.ShowLiveMessage);
-                yield return r.Grab();
-                r.Pad.Set(Btn.Y, false);
-                // "Please sign into an Xbox Live Account" at (100, 500) in the play area.
-                shown = r.Count(new Rectangle(440, 560, 400, 30), new Color(255, 0, 0)) > 100;
-            }
-            Assert.True(shown, "sign-in message");
+            // "Please sign into an Xbox Live Account" at (100, 500) in the play area.
+            yield return r.SignInMessage(new Rectangle(440, 560, 400, 30));
             yield return r.Tap(Btn.Start);
             Assert.False(r.Paused);
             r.Pad.Detach();
@@ -83,12 +72,7 @@ namespace SInv.Tests
         static IEnumerable<object> FinalFight(Run r)
         {
             Guide.IsTrialMode = false;
-            yield return r.StartLevel();
-            r.Screens.difficulty = 15;
-            yield return r.Fight(() => !r.InPlay, 4000, "the level clear");
-            yield return r.Until(() => r.Screens.completeShow, 1200, "mission complete");
-            yield return r.Tap(Btn.A);
-            yield return r.Until(() => r.InPlay, 200, "the countdown");
+            yield return r.FinalFight();
             EndBoss ultimo = r.EndBoss;
             yield return r.Until(() => ultimo.bossTime, 200, "Ultimo");
             int life = 0;

@@ -43,15 +43,7 @@ namespace SInv.Tests
             Boss tribust = r.Bosses[0];
             Assert.Equal("Tribust", tribust.name);
             yield return r.Until(() => tribust.bossTime, 200, "the boss");
-            // Under the muzzle, without firing, until a fire shot lands.
-            for (int i = 0; i < 30 && !r.Player.isBurnt; i++)
-            {
-                float muzzle = tribust.sweetSpot.Center.X;
-                yield return r.Aim(() => muzzle);
-                for (int f = 0; f < 90 && !r.Player.isBurnt; f++)
-                    yield return 1;
-            }
-            Assert.True(r.Player.isBurnt);
+            yield return r.UnderFire(tribust, () => r.Player.isBurnt);
             Assert.Same(r.Player.shipBurn, r.Player.sprite);
             int shots = r.Player.mybullets.Count;
             yield return r.Tap(Btn.A);
