@@ -182,7 +182,6 @@ namespace SInv.Tests
 
         // The game's own parts, as Game1 joins them.
         public T Field<T>(string name) => (T)typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(G);
-        public void SetField(string name, object value) => typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(G, value);
         public GameScreen Screens => Field<GameScreen>("testScreens");
         public Player Player => Field<Player>("testPlayer");
         public List<Enemy> Enemies => Field<List<Enemy>>("testEnemy");
@@ -242,6 +241,16 @@ namespace SInv.Tests
             Screens.difficulty = difficulty;
             yield return Tap(Btn.A);
             yield return Until(() => InPlay, 300, "the level to open");
+        }
+
+        /// <summary>Back to the main menu from play: pause, restart, then B on the retry screen ends the game.</summary>
+        public IEnumerable<object> BackToMenu()
+        {
+            yield return Tap(Btn.Start);
+            yield return Tap(Btn.Back);
+            yield return Tap(Btn.B);
+            yield return 2;
+            Assert.Same(Screens.mainMeuu, Screens.currentBg);
         }
 
         /// <summary>
@@ -323,7 +332,7 @@ namespace SInv.Tests
             {
                 if (i >= frames)
                     throw new Exception("timed out fighting for " + what);
-                float gun = Player.position.X + Player.sprite.Width / 2f + 3;
+                float gun = Gun + 3;
                 float target = float.NaN;
                 foreach (Enemy e in Enemies)
                 {

@@ -304,12 +304,7 @@ namespace SInv.Tests
             yield return r.StartLevel();
             Assert.Equal(MediaState.Paused, MediaPlayer.State);
             Assert.True(r.Cue.IsPlaying && !r.Cue.IsPaused);
-            // Back to the main menu: pause, restart, then B on the retry screen ends the game.
-            yield return r.Tap(Btn.Start);
-            yield return r.Tap(Btn.Back);
-            yield return r.Tap(Btn.B);
-            yield return 2;
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            yield return r.BackToMenu();
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
             Assert.True(r.Cue.IsPaused);
             yield return r.Tap(Btn.A);

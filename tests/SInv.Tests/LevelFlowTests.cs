@@ -11,15 +11,6 @@ namespace SInv.Tests
     /// <summary>How Game1 starts, restarts, pauses and ends levels.</summary>
     public class LevelFlowTests
     {
-        static IEnumerable<object> BackToMenu(Run r)
-        {
-            yield return r.Tap(Btn.Start);
-            yield return r.Tap(Btn.Back);
-            yield return r.Tap(Btn.B);
-            yield return 2;
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
-        }
-
         static IEnumerable<object> Begin(Run r, int difficulty)
         {
             r.Screens.difficulty = difficulty;
@@ -35,11 +26,11 @@ namespace SInv.Tests
         {
             yield return r.StartLevel(5);
             Assert.Equal(new[] { (1, 2f) }, r.Bosses.Select(b => (b.bossType, b.position.X)));
-            yield return BackToMenu(r);
+            yield return r.BackToMenu();
             Assert.Equal(1, r.Screens.difficulty);
             yield return Begin(r, 10);
             Assert.Equal(new[] { (2, 2f) }, r.Bosses.Select(b => (b.bossType, b.position.X)));
-            yield return BackToMenu(r);
+            yield return r.BackToMenu();
             yield return Begin(r, 11);
             Assert.Equal(new[] { (1, 2f), (2, 430f) }, r.Bosses.Select(b => (b.bossType, b.position.X)));
             // A restart builds the pair the other way round.
