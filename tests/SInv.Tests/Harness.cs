@@ -164,7 +164,11 @@ namespace SInv.Tests
             }
             catch (Exception e)
             {
-                error = e;
+                // What the game was doing, for a failure seen only now and then.
+                string screen = Screens == null ? null : Array.Find(typeof(GameScreen).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance),
+                    f => f.Name != "currentBg" && f.GetValue(Screens) == (object)Screens.currentBg)?.Name;
+                error = new Exception($"screen {screen}, level {Screens?.difficulty}, in play {InPlay}, paused {Paused}, "
+                    + $"life {Player?.life}, aliens {Enemies?.Count}, bosses {Bosses?.Count}, end boss phase {EndBoss?.phase} life {EndBoss?.life}", e);
                 scripts.Clear();
                 G.Exit();
             }
