@@ -650,12 +650,13 @@ namespace SInv
             }
             spritebatch.Draw(hp, hpRect, Color.White);
             spritebatch.Draw(hpborder, hpBRect, Color.White);
-            // Every bullet in each list is drawn, the newest included.
-            for (int i = 0; i < mybullets.Count; i++)
+            // Once Update moves a list's bullets (from its first shot on), every one is drawn, the
+            // newest included; until then the loaded bullet waits unseen at the start spot.
+            for (int i = 0; isfiringReg && i < mybullets.Count; i++)
             {
                 mybullets[i].Draw(spritebatch);
             }
-            for (int i = 0; i < icebullets.Count; i++)
+            for (int i = 0; isfiringSpec && i < icebullets.Count; i++)
             {
                 icebullets[i].Draw(spritebatch);
             }

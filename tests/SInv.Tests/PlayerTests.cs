@@ -16,6 +16,10 @@ namespace SInv.Tests
             // Every alien waits above the top edge, out of the shots' reach.
             for (int i = 0; i < r.Enemies.Count; i++)
                 r.Enemies[i].position = new Vector2(50 + 30 * i, -150);
+            // Nothing fired yet: away from the start spot, no loaded shot is drawn where it waits.
+            yield return r.Aim(() => 150);
+            yield return r.Grab();
+            Assert.Equal(0, r.Count(new Rectangle(341, 580, 80, 60), c => c == new Color(255, 255, 0) || c == new Color(0, 255, 255)));
             // The first press also launches the loaded shot; both leave at the top.
             yield return r.Tap(Btn.A);
             yield return r.Until(() => r.Player.mybullets.Count == 0, 120, "the first shots to leave");
