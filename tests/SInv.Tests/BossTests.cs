@@ -24,7 +24,7 @@ namespace SInv.Tests
             Assert.Equal(200, r.Player.accel);
 
             // The first ice shot also launches the loaded one; both go where the boss is not.
-            yield return r.Until(() => Math.Abs(boss.bounds.Center.X - 300) > 150, 900, "the boss to go aside");
+            yield return r.Fight(() => Math.Abs(boss.bounds.Center.X - 300) > 150, 900, "the boss to go aside", shoot: false);
             yield return r.Aim(() => boss.bounds.Center.X > 300 ? 20 : 500);
             r.Pad.RightTrigger(true);
             yield return 1;
@@ -39,7 +39,7 @@ namespace SInv.Tests
                 Func<float> aim = () => Run.Lead(boss.bounds, Run.Private<float>(boss, "accel")) + (shot.at - 0.5f) * boss.bounds.Width - width / 2;
                 do
                 {
-                    yield return r.Until(() => !r.Player.isSlowed && boss.position.X > 150 && boss.position.X < 300, 1200, "the boss away from the walls");
+                    yield return r.Fight(() => !r.Player.isSlowed && boss.position.X > 150 && boss.position.X < 300, 1200, "the boss away from the walls", shoot: false);
                     yield return r.Aim(aim);
                 }
                 while (boss.position.X < 50 || boss.position.X > 415);

@@ -180,6 +180,10 @@ namespace SInv.Tests
                 return;
             var frame = new Color[1280 * 720];
             GraphicsDevice.GetBackBufferData(frame);
+            // Every frame the game draws is opaque; a clear one is a read that failed (seen now
+            // and then under load, early in a run), so the next frame is read instead.
+            if (frame[0].A == 0)
+                return;
             Frame = frame;
             grab = false;
         }
@@ -293,11 +297,15 @@ namespace SInv.Tests
             yield return Until(() => InPlay, 200, "the countdown");
         }
 
-        /// <summary>Waits under a boss's muzzle, without firing, until one of its shots has hit.</summary>
+        /// <summary>
+        /// Waits under a boss's muzzle, without firing, until one of its special shots has hit;
+        /// while it fires none, the ship keeps out of the way of its other shots.
+        /// </summary>
         public IEnumerable<object> UnderFire(Boss boss, Func<bool> hit)
         {
             for (int i = 0; i < 30 && !hit(); i++)
             {
+                yield return Fight(() => boss.isfiringSpec || hit(), 3000, "a special attack", shoot: false);
                 float muzzle = boss.sweetSpot.Center.X;
                 yield return Aim(() => muzzle);
                 for (int f = 0; f < 90 && !hit(); f++)
@@ -321,6 +329,25 @@ namespace SInv.Tests
             }
             Pad.Stick(0);
         }
+
+        /// <summary>The shots that can hit the ship: the bosses' and those the force field sent back.</summary>
+        List<Bullet> Incoming()
+        {
+            var shots = Player.mybullets.FindAll(b => b.reflecting);
+            foreach (Boss b in Bosses)
+            {
+                shots.AddRange(b.BossBullets);
+                shots.AddRange(b.icebullets);
+            }
+            shots.AddRange(EndBoss.BossBullets);
+            shots.AddRange(EndBoss.specBullet1);
+            shots.AddRange(EndBoss.specBullet2);
+            return shots;
+        }
+
+        /// <summary>Whether the ship at x is clear of every shot less than 120 px above it.</summary>
+        bool Clear(List<Bullet> shots, float x) => !shots.Exists(b => b.bounds.Bottom > Player.position.Y - 120
+            && b.bounds.Top < Player.position.Y + 60 && b.bounds.Right > x - 4 && b.bounds.Left < x + Player.sprite.Width + 4);
 
         /// <summary>Where a sweet spot moving accel px a frame will be when a shot fired now reaches it.</summary>
         public static float Lead(Rectangle sweetSpot, float accel) => sweetSpot.Center.X + accel * (535 - sweetSpot.Bottom) / 10;
@@ -350,17 +377,20 @@ namespace SInv.Tests
                 if (float.IsNaN(target) && EndBoss.bossTime && !EndBoss.phaseChange)
                     target = Lead(EndBoss.sweetSpot, Private<float>(EndBoss, "accel"));
                 float off = float.IsNaN(target) ? 0 : target - gun;
-                // Out from under a shot that the force field sent back, where there is room.
-                Bullet back = Player.mybullets.Find(b => b.reflecting && Math.Abs(b.bounds.Center.X - gun) < 35);
-                if (back != null)
-                {
-                    off = gun > back.bounds.Center.X ? 100 : -100;
-                    if (Player.position.X + off * 0.6f < 10 || Player.position.X + off * 0.6f > 540)
-                        off = -off;
-                }
-                Pad.Stick(Math.Abs(off) < 3 ? 0 : Math.Sign(off));
-                // A few shots at a time, and none into the final boss's force field.
-                fire = !fire && shoot && Math.Abs(off) < 15 && Player.mybullets.Count < 8 && !EndBoss.forceField;
+                // Of this frame's moves (stay, left, right), the one nearest the target that keeps
+                // the ship out from under the shots coming down on it; with none, away from them.
+                List<Bullet> coming = Incoming();
+                float step = Player.accel / 60f, move = float.NaN;
+                foreach (float dx in new[] { 0, -step, step })
+                    if (Clear(coming, Player.position.X + dx) && !(Math.Abs(off - dx) >= Math.Abs(off - move)))
+                        move = dx;
+                if (float.IsNaN(move))
+                    move = Player.position.X < 275 ? step : -step;
+                Pad.Stick(move == 0 || Math.Abs(off) < 3 && Clear(coming, Player.position.X) ? 0 : Math.Sign(move));
+                // A few shots at a time, and none into the final boss's force field, nor in phase 2
+                // late in the 2 s between its rolls for the field, when a shot could meet a new one.
+                fire = !fire && shoot && Math.Abs(off) < 15 && Player.mybullets.Count < 8 && !EndBoss.forceField
+                    && !(EndBoss.phase == 2 && EndBoss.fireBullet % 2000 > 1300);
                 Pad.Set(Btn.A, fire);
                 yield return 1;
             }
