@@ -317,14 +317,15 @@ namespace SInv.Tests
         /// <summary>Play-area X of the left edge of the ship's next shot.</summary>
         public float Gun => Player.position.X + Player.sprite.Width / 2;
 
-        /// <summary>Steers the ship until its next shot's left edge is within 3 px of x().</summary>
+        /// <summary>Steers the ship until its next shot's left edge is within 3 px of x(), or of the nearest spot 10 px off a wall.</summary>
         public IEnumerable<object> Aim(Func<float> x)
         {
-            for (int i = 0; Math.Abs(x() - Gun) >= 3; i++)
+            Func<float> to = () => Math.Clamp(x(), 10 + Player.sprite.Width / 2, G.gameScreenSize.X - 10 - Player.sprite.Width / 2);
+            for (int i = 0; Math.Abs(to() - Gun) >= 3; i++)
             {
                 if (i >= 1200)
                     throw new Exception("timed out aiming");
-                Pad.Stick(Math.Sign(x() - Gun));
+                Pad.Stick(Math.Sign(to() - Gun));
                 yield return 1;
             }
             Pad.Stick(0);
