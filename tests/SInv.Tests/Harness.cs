@@ -348,7 +348,7 @@ namespace SInv.Tests
 
         /// <summary>Whether the ship at x is clear of every shot less than 120 px above it.</summary>
         bool Clear(List<Bullet> shots, float x) => !shots.Exists(b => b.bounds.Bottom > Player.position.Y - 120
-            && b.bounds.Top < Player.position.Y + 60 && b.bounds.Right > x - 4 && b.bounds.Left < x + Player.sprite.Width + 4);
+            && b.bounds.Top < Player.position.Y + Player.sprite.Height && b.bounds.Right > x - 4 && b.bounds.Left < x + Player.sprite.Width + 4);
 
         /// <summary>Where a sweet spot moving accel px a frame will be when a shot fired now reaches it.</summary>
         public static float Lead(Rectangle sweetSpot, float accel) => sweetSpot.Center.X + accel * (535 - sweetSpot.Bottom) / 10;
@@ -383,7 +383,7 @@ namespace SInv.Tests
                 List<Bullet> coming = Incoming();
                 float step = Player.accel / 60f, move = float.NaN;
                 foreach (float dx in new[] { 0, -step, step })
-                    if (Clear(coming, Player.position.X + dx) && !(Math.Abs(off - dx) >= Math.Abs(off - move)))
+                    if (Clear(coming, Player.position.X + dx) && (float.IsNaN(move) || Math.Abs(off - dx) < Math.Abs(off - move)))
                         move = dx;
                 if (float.IsNaN(move))
                     move = Player.position.X < 275 ? step : -step;
