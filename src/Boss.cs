@@ -275,14 +275,14 @@ namespace SInv
                         // the sweet spot, at the sprite's bottom edge.
                         if (BossBullets[i].bullposition.Y <= startpos.Y)
                         {
-                            BossBullets[i].bullposition.X = sweetSpot.X + (sweetSpot.Width / 2) - (icebulletSprite.Width / 2);
+                            BossBullets[i].bullposition.X = sweetSpot.X + (sweetSpot.Width / 2) - (bossbulletSprite.Width / 2);
                             BossBullets[i].bullposition.Y = positionNew.Y + sprtHeight;
                         }
                         BossBullets[i].UpdateBoss();
                         // A bullet is removed once it passes below the bottom of the viewport.
                         if (BossBullets[i].bullposition.Y > Game1.game.GraphicsDevice.Viewport.Height)
                         {
-                            BossBullets.RemoveAt(i);
+                            BossBullets.RemoveAt(i--);
                         }
                     }
                 }
@@ -317,7 +317,7 @@ namespace SInv
                         icebullets[i].UpdateBoss();
                         if (icebullets[i].bullposition.Y > Game1.game.GraphicsDevice.Viewport.Height)
                         {
-                            icebullets.RemoveAt(i);
+                            icebullets.RemoveAt(i--);
                         }
                     }
                 }

@@ -276,8 +276,8 @@ namespace SInv
                 }
 
                 // Frame size, texture and animation state switch to the robot sheet on every
-                // phase-3 frame. accel is set from phase3accel here, which is why phase3accel's
-                // sign has to follow the bounces.
+                // phase-3 frame. While it lives, accel is set from phase3accel here, which is why
+                // phase3accel's sign has to follow the bounces.
                 if (phase == 3)                                                     // if made it to phase 3 then assembly!!!!! oh yeah!
                 {
                     robotTime = true;                                               // robot is here
@@ -289,11 +289,11 @@ namespace SInv
                     srcRect = srcRect3;
                     frameCnt = frameCnt3;
                     sprite = robot;
-                    accel = phase3accel;
-                    // Milliseconds is only the 0..999 part of the total game time. Healing happens
-                    // only on frames where that part is exactly 0, adding 10 hp capped at
-                    // defaultLife.
-                    if (gametime.TotalGameTime.Milliseconds % 1000 == 0)            // And heal 10 hp for every second that passes
+                    if (life > 0)
+                        accel = phase3accel;
+                    // Healing happens on the frame in which the total game time passes a whole
+                    // second, adding 10 hp capped at defaultLife.
+                    if (gametime.TotalGameTime.Seconds != (gametime.TotalGameTime - gametime.ElapsedGameTime).Seconds)            // And heal 10 hp for every second that passes
                     {
                         // A boss at 0 life does not heal, so the death sequence above is not
                         // undone.
@@ -362,14 +362,14 @@ namespace SInv
                         // is moved under the boss before it flies.
                         if (BossBullets[i].bullposition.Y <= startpos.Y )
                         {
-                            BossBullets[i].bullposition.X = sweetSpot.X + sweetSpot.Width / 2 - specBullet1prite.Width / 2 ;
+                            BossBullets[i].bullposition.X = sweetSpot.X + sweetSpot.Width / 2 - bossbulletSprite.Width / 2 ;
                             BossBullets[i].bullposition.Y = positionNew.Y + sprtHeight;
                         }
 
                         BossBullets[i].UpdateBoss();
                         if (BossBullets[i].bullposition.Y > Game1.game.GraphicsDevice.Viewport.Height)
                         {
-                            BossBullets.RemoveAt(i);
+                            BossBullets.RemoveAt(i--);
                         }
                     }
                 }
@@ -417,7 +417,7 @@ namespace SInv
                         specBullet1[i].UpdateBoss();
                         if(specBullet1[i].bullposition.Y > Game1.game.GraphicsDevice.Viewport.Height)
                         {
-                            specBullet1.RemoveAt(i);
+                            specBullet1.RemoveAt(i--);
                         }
                     
                     }
@@ -442,7 +442,7 @@ namespace SInv
                         specBullet2[i].UpdateBoss();
                         if (specBullet2[i].bullposition.Y > Game1.game.GraphicsDevice.Viewport.Height)
                         {
-                            specBullet2.RemoveAt(i);
+                            specBullet2.RemoveAt(i--);
                         }
                     }
                 }

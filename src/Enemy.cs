@@ -131,9 +131,9 @@ namespace SInv
         public void Draw(SpriteBatch spritebatch)
         {
 
-            // The sprite rotates about its centre, so position is where the centre is drawn, while
-            // bounds treats position as the top-left corner.
-            spritebatch.Draw(sprite, position, null, Color.White, RotationAngle, origin, 1.0f, SpriteEffects.None, 0.0f);
+            // The sprite rotates about its centre, drawn half a sprite in from position, so that it
+            // covers bounds, which treat position as the top-left corner.
+            spritebatch.Draw(sprite, position + origin, null, Color.White, RotationAngle, origin, 1.0f, SpriteEffects.None, 0.0f);
         }
 
     }

@@ -444,6 +444,12 @@ namespace SInv
                             // The cue is paused, not stopped, and playSong is set, so the next
                             // game resumes the background music from where it paused.
                             cue.Pause();
+                            // A boss theme left from a retried final fight gives way to the menu
+                            // theme.
+                            if (MediaPlayer.Queue.ActiveSong == bossTheme)
+                            {
+                                MediaPlayer.Play(Content.Load<Song>("Sounds/menuTheme"));
+                            }
 
                             // This restores the single starting boss that the first-spawn block
                             // expects to find.

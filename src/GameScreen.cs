@@ -180,7 +180,7 @@ namespace SInv
                 //playing the beep after every seconds has elapsed
                 // we run into possible issues of the beep being played more than three times
                 // because all gamplay functions are updated 60 times per seconds. 
-                if (gametime.TotalGameTime.Milliseconds % 1000 == 0)
+                if (gametime.TotalGameTime.Seconds != (gametime.TotalGameTime - gametime.ElapsedGameTime).Seconds)
                 {
                     select.Play(Game1.game.EffectSounds, 0, 0);
                 }
@@ -255,13 +255,14 @@ namespace SInv
                         completeStop = false;
                         timer = 0f;
                         stopBeam = false;
+                        bossStart.Y = -167;
                     }
                 }
                 // if B is pressed go back to main menu
                 //but ends the game instead of going to next level
                 if (newGstate.Buttons.B == ButtonState.Pressed)
                 {
-                    if (difficulty == 16)
+                    if (difficulty == 16 && !startTimer)
                     {
                         shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, 325);
                         currFrame = 0;
@@ -270,9 +271,11 @@ namespace SInv
                         completeStop = false;
                         timer = 0f;
                         stopBeam = false;
+                        bossStart.Y = -167;
                         // After the final boss the menu theme is restarted from the beginning
                         // instead of resumed, and difficulty drops back to 1. That is also why the
-                        // resume below is skipped for 16.
+                        // resume below is skipped for 16. As on other levels, B is ignored while
+                        // the retry's countdown runs.
                         MediaPlayer.Play(MenuTheme);
                         difficulty = 1;
                     }
@@ -574,6 +577,7 @@ namespace SInv
                     completeStop = false;
                     timer = 0f;
                     stopBeam = false;
+                    bossStart.Y = -167;
                     difficulty = 1;
                     currentBg = mainMeuu;
                     stopBeep = false;

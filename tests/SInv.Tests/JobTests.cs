@@ -142,6 +142,11 @@ namespace SInv.Tests
             // The band reaches 100 px past each side of the shot, so an alien beside it freezes.
             yield return r.Until(() => target.isfrozen, 60, "the alien to freeze");
             Assert.Same(target.frozenSprite, target.sprite);
+            // The alien is drawn where it is hit: its 40x32 sprite covers most of its bounds.
+            yield return r.Grab();
+            Rectangle box = target.bounds;
+            box.Offset(340, 60);
+            Assert.True(r.Count(box, new Color(170, 220, 255)) > 800, "the frozen alien in its bounds");
             float y = target.position.Y;
             yield return 60;
             Assert.Equal(y, target.position.Y);

@@ -116,5 +116,29 @@ namespace SInv.Tests
             Assert.Equal("menuTheme", MediaPlayer.Queue.ActiveSong.Name);
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
         }
+
+        [Fact]
+        public void RetryingTheFinalFightIgnoresBInTheCountdownAndAGameOverAfterItBringsBackTheMenuTheme() => Run.Play(FinalRetry);
+
+        static IEnumerable<object> FinalRetry(Run r)
+        {
+            Guide.IsTrialMode = false;
+            yield return r.FinalFight();
+            yield return r.Until(() => r.EndBoss.bossTime, 200, "Ultimo");
+            r.Player.life = 0;
+            yield return r.Until(() => r.Screens.currentBg == r.Screens.retryLevel, 300, "the retry screen");
+            // B while the retry's countdown runs changes nothing.
+            yield return r.Tap(Btn.A);
+            yield return r.Tap(Btn.B);
+            Assert.True(r.Screens.startTimer);
+            Assert.Equal(16, r.Screens.difficulty);
+            Assert.Equal("bossTheme", MediaPlayer.Queue.ActiveSong.Name);
+            // The retry drops back to level 15; a game over from there plays the menu theme again.
+            yield return r.Until(() => r.InPlay, 200, "the countdown");
+            Assert.Equal(15, r.Screens.difficulty);
+            yield return r.BackToMenu();
+            Assert.Equal("menuTheme", MediaPlayer.Queue.ActiveSong.Name);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+        }
     }
 }
