@@ -109,9 +109,9 @@ namespace SInv
 
             myHud.Update(tenKills);
 
-            // Only frames whose total time lands on an exact whole second show yellow; every other
+            // Only frames in which the total time passes a whole second show yellow; every other
             // frame shows red.
-            if (gametime.TotalGameTime.Milliseconds % 1000 == 0)
+            if (gametime.TotalGameTime.Seconds != (gametime.TotalGameTime - gametime.ElapsedGameTime).Seconds)
             {
                 warnCol = Color.Yellow;
             }
