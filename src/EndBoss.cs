@@ -23,8 +23,8 @@ namespace SInv
         public Texture2D sprite;                        // Collection of pictures for boss
         public Texture2D defaultSprite;                 // Default sprite
         public Texture2D bossbulletSprite;              // Default bullet sprite  
-        public Texture2D specBullet1prite;              // Ice ball bullet
-        public Texture2D specBullet2prite;              // Fire ball bullet
+        public Texture2D specBullet1Sprite;             // Ice ball bullet
+        public Texture2D specBullet2Sprite;             // Fire ball bullet
         public Texture2D hp;                            // Hp
         public Texture2D hpborder;                      // Hp border
         public Texture2D field;                         // Defensive field for phase 2
@@ -159,8 +159,8 @@ namespace SInv
             defaultLife = life;
             defaultAccel = accel;
             bossCol = Color.White;
-            specBullet1prite = Game1.game.Content.Load<Texture2D>("Bullets\\bossIceBullet");
-            specBullet2prite = Game1.game.Content.Load<Texture2D>("Bullets\\bossFireBullet");
+            specBullet1Sprite = Game1.game.Content.Load<Texture2D>("Bullets\\bossIceBullet");
+            specBullet2Sprite = Game1.game.Content.Load<Texture2D>("Bullets\\bossFireBullet");
             bossbulletSprite = Game1.game.Content.Load<Texture2D>("Bullets\\bossBullet");
             Roar = Game1.game.Content.Load<SoundEffect>("Sounds\\finalEnter");
             cry = Game1.game.Content.Load<SoundEffect>("Sounds\\finalDie");
@@ -194,8 +194,8 @@ namespace SInv
             specialCol = Color.Blue;                                                                // Special attack will be special bullets
 
             // Specail bullet lists for ice and fire balls ONLY
-            specBullet1.Add(new Bullet(position, specBullet1prite));
-            specBullet2.Add(new Bullet(position, specBullet2prite));
+            specBullet1.Add(new Bullet(position, specBullet1Sprite));
+            specBullet2.Add(new Bullet(position, specBullet2Sprite));
 
             myfont = Game1.game.Content.Load<SpriteFont>("myfont");
             sprite = defaultSprite;                 // Set default sprite 
@@ -339,8 +339,8 @@ namespace SInv
                 if (loadBullet % 200 == 0)                                                                      // Constantly add bullets.
                 {
                     BossBullets.Add(new Bullet(positionNew, bossbulletSprite));
-                    specBullet1.Add(new Bullet(positionNew, specBullet1prite));
-                    specBullet2.Add(new Bullet(positionNew, specBullet2prite));
+                    specBullet1.Add(new Bullet(positionNew, specBullet1Sprite));
+                    specBullet2.Add(new Bullet(positionNew, specBullet2Sprite));
                 }
                 // After the first time this passes, isfiringReg stays true, since nothing here
                 // sets it back.
@@ -409,7 +409,7 @@ namespace SInv
 
                         if (specBullet1[i].bullposition.Y <= startpos.Y)
                         {
-                            specBullet1[i].bullposition.X = sweetSpot.X + sweetSpot.Width / 2 - specBullet1prite.Width / 2;
+                            specBullet1[i].bullposition.X = sweetSpot.X + sweetSpot.Width / 2 - specBullet1Sprite.Width / 2;
                             specBullet1[i].bullposition.Y = positionNew.Y + sprtHeight;
                         }
                         
@@ -435,7 +435,7 @@ namespace SInv
                         }
                         if (specBullet2[i].bullposition.Y <= startpos.Y)
                         {
-                            specBullet2[i].bullposition.X = sweetSpot.X + sweetSpot.Width / 2 - specBullet2prite.Width / 2;
+                            specBullet2[i].bullposition.X = sweetSpot.X + sweetSpot.Width / 2 - specBullet2Sprite.Width / 2;
                             specBullet2[i].bullposition.Y = positionNew.Y + sprtHeight;
                         }
 

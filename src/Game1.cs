@@ -423,7 +423,7 @@ namespace SInv
                         }
                         if (testScreens.gameOver)
                         {
-                            testScreens.currentBg = testScreens.mainMeuu;
+                            testScreens.currentBg = testScreens.mainMenu;
                             testPlayer = new Player();
                             testScreens.gameOver = false;
                             startGame = false;
@@ -503,7 +503,7 @@ namespace SInv
             // (handled further down).
             if (buttons.Back == ButtonState.Pressed)
             {
-                if (testScreens.currentBg == testScreens.mainMeuu)
+                if (testScreens.currentBg == testScreens.mainMenu)
                     Exit();
             }
             //end

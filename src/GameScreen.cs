@@ -15,7 +15,7 @@ namespace SInv
         #region variables
         // Background Textures, menu options, sprite fonts stored in the Screen class
         public Texture2D start,
-                         mainMeuu, 
+                         mainMenu, 
                          options,
                          currentBg,
                          retryLevel,
@@ -79,7 +79,7 @@ namespace SInv
         {
             #region variables
             start = Game1.game.Content.Load<Texture2D>("Menus\\start");
-            mainMeuu = Game1.game.Content.Load<Texture2D>("Menus\\mainMenu");
+            mainMenu = Game1.game.Content.Load<Texture2D>("Menus\\mainMenu");
             bossEnter = Game1.game.Content.Load<Texture2D>("Menus\\finalBoss");
             mComplete = Game1.game.Content.Load<Texture2D>("Menus\\missionComplete");
             controls = Game1.game.Content.Load<Texture2D>("Menus\\controls");
@@ -134,13 +134,13 @@ namespace SInv
             #endregion
             MenuTheme = Game1.game.Content.Load<Song>("Sounds/menuTheme");
 
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo1"));
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo2"));
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo3"));
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo4"));
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo5"));
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo6"));
-            concenptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo7"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo1"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo2"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo3"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo4"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo5"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo6"));
+            conceptArt.Add(Game1.game.Content.Load<Texture2D>("Menus\\photo7"));
         }
         #region member functions
         // The udpate method that has all the functionality of the menu
@@ -342,7 +342,7 @@ namespace SInv
                     if (GamePad.GetState(index).Buttons.Start == ButtonState.Pressed)
                     {
                         controllingPlayer = index;
-                        currentBg = mainMeuu;
+                        currentBg = mainMenu;
                         MediaPlayer.Play(MenuTheme);
                         break;
                     }
@@ -357,7 +357,7 @@ namespace SInv
             }
             // in the main menu, there are character options when A is pressed and it can be either the start of the game
             // the options menu, or in later stages can be controls
-            if (currentBg == mainMeuu)
+            if (currentBg == mainMenu)
             {
                 // The main menu has just two positions. Moving down is blocked during the start
                 // countdown so the highlight cannot leave Start.
@@ -398,7 +398,7 @@ namespace SInv
                 drawVol = true;
                 if (newGstate.Buttons.B == ButtonState.Pressed)
                 {
-                    currentBg = mainMeuu;
+                    currentBg = mainMenu;
                     selectPos = defaultStart;
                 }
                 if (newGstate.IsButtonDown(Buttons.DPadDown) && !oldGstate.IsButtonDown(Buttons.DPadDown))
@@ -477,7 +477,7 @@ namespace SInv
             {
                 if (newGstate.Buttons.B == ButtonState.Pressed && !oldGstate.IsButtonDown(Buttons.B))
                 {
-                    currentBg = mainMeuu;
+                    currentBg = mainMenu;
                 }
             }
             if (currentBg == bossEnter)
@@ -579,7 +579,7 @@ namespace SInv
                     stopBeam = false;
                     bossStart.Y = -167;
                     difficulty = 1;
-                    currentBg = mainMeuu;
+                    currentBg = mainMenu;
                     stopBeep = false;
                     victoryShipPos.X = 1000;
                     bossEject.Y = 290;
@@ -612,11 +612,11 @@ namespace SInv
                 {
                     // currConc is kept below the list count, so the index used in Draw stays
                     // valid.
-                    if (currConc < concenptArt.Count)
+                    if (currConc < conceptArt.Count)
                     {
                         currConc++;
                     }
-                    if (currConc >= concenptArt.Count)
+                    if (currConc >= conceptArt.Count)
                     {
                         currConc = 0;
                     }
@@ -660,7 +660,7 @@ namespace SInv
                 {
                     // The marketplace is offered only from the main menu or while the trial limit
                     // prompt is up.
-                    if (currentBg == mainMeuu || exceededTrialDifficulty)
+                    if (currentBg == mainMenu || exceededTrialDifficulty)
                     {
                         //trial version is being played so create a purchase message
                         try
@@ -778,7 +778,7 @@ namespace SInv
                 {
                     spriteBatch.Draw(bossShip, bossShipPos, Color.White);
                 }
-                spriteBatch.Draw(concenptArt[currConc], new Vector2(850, 186), Color.White);
+                spriteBatch.Draw(conceptArt[currConc], new Vector2(850, 186), Color.White);
             }
             // if the user does not have the full game activated...
             if (Guide.IsTrialMode)
@@ -790,7 +790,7 @@ namespace SInv
                     spriteBatch.Draw(exceededSprite, new Vector2(352, 160), Color.White);
                 }
                 // if the user is in the main menu..offer them the chance to unlock the full game
-                if (currentBg == mainMeuu)
+                if (currentBg == mainMenu)
                 {
                     spriteBatch.Draw(purchaseSprite, new Vector2(122, 510), Color.White);
                 }
@@ -807,7 +807,7 @@ namespace SInv
         private Vector2 vSlidePos;
         private Vector2 vChartPos;
         public bool ShowLiveMessage = false;
-        List<Texture2D> concenptArt = new List<Texture2D>();
+        List<Texture2D> conceptArt = new List<Texture2D>();
         private Texture2D startMenuBg, creditShow;
         private Vector2 bossShipPos;
         private Vector2 victoryShipPos = new Vector2(1000, 300);

@@ -59,7 +59,7 @@ namespace SInv.Tests
             yield return r.Fight(() => r.Screens.currentBg == r.Screens.levelClear, 3000, "the level clear");
             yield return r.Tap(Btn.B);
             yield return 2;
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
             Assert.Equal(1, r.Screens.difficulty);
             Boss fresh = Assert.Single(r.Bosses);
             Assert.Equal(500, fresh.life);

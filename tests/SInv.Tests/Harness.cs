@@ -258,7 +258,7 @@ namespace SInv.Tests
             yield return Tap(Btn.Back);
             yield return Tap(Btn.B);
             yield return 2;
-            Assert.Same(Screens.mainMeuu, Screens.currentBg);
+            Assert.Same(Screens.mainMenu, Screens.currentBg);
         }
 
         /// <summary>

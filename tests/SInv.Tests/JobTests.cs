@@ -28,7 +28,7 @@ namespace SInv.Tests
             Assert.True(r.Count(new Rectangle(520, 495, 250, 50), c => c != backdrop) > 200);
             second.Set(Btn.Start, true);
             yield return 2;
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
             Assert.Equal(PlayerIndex.Two, r.Screens.controllingPlayer);
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
             Assert.Equal("menuTheme", MediaPlayer.Queue.ActiveSong.Name);
@@ -48,7 +48,7 @@ namespace SInv.Tests
             yield return r.Tap(Btn.X);
             Assert.Same(r.Screens.controls, r.Screens.currentBg);
             yield return r.Tap(Btn.B);
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
             yield return r.Tap(Btn.Back);
             yield return r.Until(() => false, 30, "the game to exit");
         }
@@ -81,7 +81,7 @@ namespace SInv.Tests
             yield return r.Grab();
             Assert.True(r.Count(new Rectangle(101, 431, 400, 200), new Color(90, 90, 150)) > 10000, "credits");
             yield return r.Tap(Btn.B);
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
         }
 
         [Fact]
@@ -269,7 +269,7 @@ namespace SInv.Tests
             Assert.True(r.Count(new Rectangle(352, 160, 576, 300), new Color(150, 40, 0)) > 100000, "trial limit prompt");
             yield return r.Tap(Btn.B);
             yield return 2;
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
             Assert.Equal(1, r.Screens.difficulty);
         }
 
@@ -297,7 +297,7 @@ namespace SInv.Tests
             yield return 200;
             Assert.Equal(art + 1, Run.Private<int>(r.Screens, "currConc"));
             yield return r.Tap(Btn.A);
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
             Assert.Equal(1, r.Screens.difficulty);
         }
 

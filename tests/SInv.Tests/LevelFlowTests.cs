@@ -111,7 +111,7 @@ namespace SInv.Tests
             Assert.Same(r.Screens.retryLevel, r.Screens.currentBg);
             yield return r.Tap(Btn.B);
             yield return 2;
-            Assert.Same(r.Screens.mainMeuu, r.Screens.currentBg);
+            Assert.Same(r.Screens.mainMenu, r.Screens.currentBg);
             Assert.Equal(1, r.Screens.difficulty);
             Assert.Equal("menuTheme", MediaPlayer.Queue.ActiveSong.Name);
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
