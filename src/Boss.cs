@@ -97,7 +97,7 @@ namespace SInv
                 defaultSprite = Game1.game.Content.Load<Texture2D>("Boss\\boss1");
                 // Scales health to pixels. For example, 500 / 135 is 3.70, which rounds to 4, so a
                 // full bar is 500 / 4 = 125 px wide.
-                barSize = (int)Math.Round((double)(defaultLife / 135f));
+                barSize = (int)Math.Round(defaultLife / 135f);
                 specialCol = Color.Blue;
             }
 
@@ -114,7 +114,7 @@ namespace SInv
                 defaultSprite = Game1.game.Content.Load<Texture2D>("Boss\\boss2");
                 // For example, 500 / 165 is 3.03, which rounds to 3, so a full bar is 500 / 3 =
                 // 166 px wide.
-                barSize = (int)Math.Round((double)(defaultLife / 165f));
+                barSize = (int)Math.Round(defaultLife / 165f);
                 specialCol = Color.Red;
             }
             // This must come after the type branches, because icebulletSprite is only loaded
@@ -160,7 +160,7 @@ namespace SInv
                 sprtHeight = 134;
                 name = "Hyclops";
                 defaultSprite = Game1.game.Content.Load<Texture2D>("Boss\\boss1");
-                barSize = (int)Math.Round((double)(defaultLife / 135f));
+                barSize = (int)Math.Round(defaultLife / 135f);
             }
 
             if (bossType == 2)
@@ -175,7 +175,7 @@ namespace SInv
                 sprtHeight = 133;
                 name = "Tribust";
                 defaultSprite = Game1.game.Content.Load<Texture2D>("Boss\\boss2");
-                barSize = (int)Math.Round((double)(defaultLife / 165f));
+                barSize = (int)Math.Round(defaultLife / 165f);
             }
 
             icebullets.Add(new Bullet(position, icebulletSprite));

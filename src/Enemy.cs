@@ -29,7 +29,7 @@ namespace SInv
             sprite = defaultSprite;
             // X keeps a 45 pixel margin on both sides so the 45 pixel wobble swing stays on
             // screen; Y starts up to 200 pixels above the top and no lower than mid-screen.
-            position = new Vector2((float)myrand.Next(45, (int)Game1.game.gameScreenSize.X - sprite.Width-45), (float)myrand.Next(-200, (int)Game1.game.gameScreenSize.Y / 2));
+            position = new Vector2(myrand.Next(45, (int)Game1.game.gameScreenSize.X - sprite.Width-45), myrand.Next(-200, (int)Game1.game.gameScreenSize.Y / 2));
             frozenSprite = Game1.game.Content.Load<Texture2D>("Enemy\\Frozenalien1");
             groundedSprite = Game1.game.Content.Load<Texture2D>("Enemy\\alien1ground");
             ground = Game1.game.Content.Load<SoundEffect>("Sounds\\ground");
@@ -97,7 +97,7 @@ namespace SInv
                     isfrozen = false;
                     // The fall speed is reset to the base 0.22 rather than the difficulty-scaled
                     // value from the constructor, so a thawed enemy falls at the slowest rate.
-                    accel = (float).22;
+                    accel = .22f;
                     sprite = defaultSprite;
                 }
             }

@@ -42,7 +42,7 @@ namespace SInv
                     completeStop = false,
                     final = false;
 
-        public Microsoft.Xna.Framework.Graphics.SpriteFont myfont, myfont2;
+        public SpriteFont myfont, myfont2;
 
         private Color mycol;
         public Vector2 selectPos,

@@ -24,14 +24,14 @@ namespace SInv
 
         public Planets(Texture2D spr)
         {
-           colors = new Color((byte)myrand.Next(0, 255), (byte)myrand.Next(0, 255), (byte)myrand.Next(0, 255));
+           colors = new Color(myrand.Next(0, 255), myrand.Next(0, 255), myrand.Next(0, 255));
             sprite = spr;
             // Next's upper bound is exclusive: the first scale is 0.6 to 1.8, and respawns use
             // 3..14 for 0.6 to 2.8.
             scale = (myrand.Next(3, 10))/5f;
 
             // Spawns 160 to 1200 px above the top, so planets come in staggered.
-            position = new Vector2((float)myrand.Next(-50, (int)Game1.game.gameScreenSize.X - 50), (float)myrand.Next(-1200, -160));
+            position = new Vector2(myrand.Next(-50, (int)Game1.game.gameScreenSize.X - 50), myrand.Next(-1200, -160));
             
         }
 
@@ -41,8 +41,8 @@ namespace SInv
 
            if(position.Y > Game1.game.gameScreenSize.Y)
             {
-                position = new Vector2((float)myrand.Next(-50, (int)Game1.game.gameScreenSize.X - 50), (float)myrand.Next(-1200, -160));
-                colors = new Color((byte)myrand.Next(0, 255), (byte)myrand.Next(0, 255), (byte)myrand.Next(0, 255));
+                position = new Vector2(myrand.Next(-50, (int)Game1.game.gameScreenSize.X - 50), myrand.Next(-1200, -160));
+                colors = new Color(myrand.Next(0, 255), myrand.Next(0, 255), myrand.Next(0, 255));
                 scale = (myrand.Next(3, 15)) / 5f;
             }
         } 

@@ -25,7 +25,7 @@ namespace SInv
         public bool isfiringSpec = false;
         public bool isSlowed = false;
         public bool isDead = false;
-        public PlayerIndex player, padNumber = (PlayerIndex)0;
+        public PlayerIndex player, padNumber = PlayerIndex.One;
         /// <summary>
         /// tenKills fills the ice meter: it counts up to 10 while countingUp, then each ice shot
         /// spends one until it reaches 0.
