@@ -496,12 +496,9 @@ namespace SInv
 
 
             //functional on all menu screens that turn game off
-            GamePadState gs = GamePad.GetState(testScreens.controllingPlayer);
-            GamePadButtons buttons = gs.Buttons;
-
             // On the main menu, Back exits the game. During a pause, Back restarts the level
             // (handled further down).
-            if (buttons.Back == ButtonState.Pressed)
+            if (nGs.Buttons.Back == ButtonState.Pressed)
             {
                 if (testScreens.currentBg == testScreens.mainMenu)
                     Exit();
@@ -648,14 +645,12 @@ namespace SInv
 
                 for (int enemyCount = 0; enemyCount < testEnemy.Count; enemyCount++)
                 {
-                    Enemy c = testEnemy[enemyCount];
-                    c.Draw(spriteBatch);
+                    testEnemy[enemyCount].Draw(spriteBatch);
                 }
 
                 for (int BossCount = 0; BossCount < testBoss.Count; BossCount++)
                 {
-                    Boss d = testBoss[BossCount];
-                    d.Draw(spriteBatch);
+                    testBoss[BossCount].Draw(spriteBatch);
                 }
                 testPlayer.Draw(spriteBatch);
                 endboss.Draw(spriteBatch);

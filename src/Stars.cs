@@ -26,8 +26,7 @@ namespace SInv
             // before Update has run once.
             while (starList.Count < 400)
             {
-                Vector2 NewStar = new Vector2(myrand.Next(0,(int)Game1.game.gameScreenSize.X), myrand.Next(0,(int)Game1.game.gameScreenSize.Y));
-                starList.Add(NewStar);
+                starList.Add(new Vector2(myrand.Next(0,(int)Game1.game.gameScreenSize.X), myrand.Next(0,(int)Game1.game.gameScreenSize.Y)));
             }
             for (int i = 0; i < starList.Count; i++)
             {
