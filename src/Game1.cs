@@ -81,7 +81,7 @@ namespace SInv
             gameScreenSize = new Vector2(600, 600);
             // Centres the 600x600 play area in the 1280x720 back buffer: X = (1280 - 600) / 2 =
             // 340 and Y = (720 - 600) / 2 = 60. Draw uses this as the viewport origin.
-            gameScreenPos = new Vector2((1280 - gameScreenSize.X) / 2, (720 - gameScreenSize.Y) / 2);
+            gameScreenPos = new Vector2((graphics.PreferredBackBufferWidth - gameScreenSize.X) / 2, (graphics.PreferredBackBufferHeight - gameScreenSize.Y) / 2);
 
             this.Components.Add(new GamerServicesComponent(this));
         }
@@ -606,8 +606,8 @@ namespace SInv
             // because the previous frame left it set to the play area.
             viewPort.X = 0;
             viewPort.Y = 0;
-            viewPort.Width = 1280;
-            viewPort.Height = 720;
+            viewPort.Width = graphics.PreferredBackBufferWidth;
+            viewPort.Height = graphics.PreferredBackBufferHeight;
             graphics.GraphicsDevice.Viewport = viewPort;
             spriteBatch.Begin();
             spriteBatch.Draw(testScreens.inGameBg, new Vector2(0, 0), bgCol);

@@ -113,7 +113,7 @@ namespace SInv
             option2 = new Vector2(553, 404);
             option3 = new Vector2(553, 491);
             shipEnd = new Vector2(660, 325);
-            shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, 325);
+            shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, shipEnd.Y);
             bossStart = new Vector2(329, -167);
             rayPos = new Vector2(479, 248);
             bossEnd = new Vector2(329, 290);
@@ -248,7 +248,7 @@ namespace SInv
                     // when final boss is over and the player wants to retry
                     if (difficulty == 16)
                     {
-                        shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, 325);
+                        shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, shipEnd.Y);
                         currFrame = 0;
                         completeShow = false;
                         completeTimer = 2;
@@ -264,7 +264,7 @@ namespace SInv
                 {
                     if (difficulty == 16 && !startTimer)
                     {
-                        shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, 325);
+                        shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, shipEnd.Y);
                         currFrame = 0;
                         completeShow = false;
                         completeTimer = 2;
@@ -570,7 +570,7 @@ namespace SInv
                 // so a new playthrough replays both scenes.
                 if (newGstate.Buttons.A == ButtonState.Pressed && !oldGstate.IsButtonDown(Buttons.A))
                 {
-                    shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, 325);
+                    shipStart = new Vector2(Game1.game.GraphicsDevice.Viewport.Width - shipFly.Width, shipEnd.Y);
                     currFrame = 0;
                     completeShow = false;
                     completeTimer = 2;
@@ -582,8 +582,8 @@ namespace SInv
                     currentBg = mainMenu;
                     stopBeep = false;
                     victoryShipPos.X = 1000;
-                    bossEject.Y = 290;
-                    bossShipPos.Y = 290;
+                    bossEject.Y = bossEnd.Y;
+                    bossShipPos.Y = bossEnd.Y;
                 }
             }
             DrawConceptArt(gametime);
