@@ -796,7 +796,7 @@ namespace SInv
                 }
             }
         }
-        #region Variables a
+        #region Variables
 
         /// <summary>
         /// Shared with MediaPlayer.Volume every frame and kept between 0 and 1 by the options
